@@ -1,9 +1,7 @@
 using Common.Controls;
-using Common.Log;
 using Common.Params;
 using Common.SmartSetting.CommonData;
 using Common.SmartSetting.Enum;
-using ControllerLib.Command.CXCommand;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ChipManager;
@@ -13,6 +11,7 @@ using ProtocalLibComomon;
 using ScanBoardAccessor;
 using SI.ControllerMode.Equipment;
 using SI.ControllerNetworkLayer;
+using Singleton;
 using System.Collections.Generic;
 
 namespace ControllerParamOperate

@@ -1,0 +1,6 @@
+namespace ControllerParamOperate
+{
+    public class MXControllerOperate : CXControllerOperate
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ControllerParamOperate
+{
+    public class MarsControllerOperate : CXControllerOperate
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nova.DMLayer.Common
+{
+    public class ConstFunctionList
+    {
+        public static readonly ConstFunctionList Instance = new ConstFunctionList();
+        public bool IsSupportScanCbb;
+        public bool IsSupportScanP615;
+    }
+}

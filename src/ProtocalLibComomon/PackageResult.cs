@@ -1,0 +1,7 @@
+namespace ProtocalLibComomon
+{
+    public enum PackageResult
+    {
+        Sucess
+    }
+}

@@ -1,0 +1,11 @@
+namespace SI.ControllerMode.Equipment
+{
+    public class SelectedEquipmentManager
+    {
+        public EquipmentConnectionMode SelectedEquipmentConnectionMode { get; set; }
+    }
+
+    public abstract class AbstractEquipment
+    {
+    }
+}

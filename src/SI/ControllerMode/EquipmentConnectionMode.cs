@@ -1,0 +1,10 @@
+namespace SI.ControllerMode
+{
+    public enum EquipmentConnectionMode
+    {
+        OnlyCx,
+        CxAndVxcelis,
+        Mx,
+        Mars
+    }
+}

@@ -1,0 +1,6 @@
+namespace SI.ControllerNetworkLayer
+{
+    public enum ControlWorkMode
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Singleton
+{
+    public class NormalSingleton<T> where T : new()
+    {
+        public static readonly T Instance = new T();
+    }
+}
