@@ -30,7 +30,7 @@ namespace Example
             oper.SetDVIHitScreenDisplay(AutoSetStepType.DrawHitPoint, hitScreenParam);
             oper.AddLightPoint(3);
             oper.RemoveLightPoint();
-            Console.WriteLine(oper.GetType().Name + ": hit screen on the DVI output: " + oper.IsHitScreenDisplay() + ", 3 points lit. Press Enter to close it.");
+            Console.WriteLine(oper.GetType().Name + ": hit screen on the DVI output: " + oper.IsHitScreenDisplay() + " after DrawHitPoint, AddLightPoint(3) and RemoveLightPoint(). Press Enter to close it.");
             Task<string> enter = Task.Run(() => Console.ReadLine());
             while (!enter.IsCompleted)
             {
