@@ -196,7 +196,7 @@ namespace MCTRL600Logic.Tests
             oper.AddLightPoint(315);
             ExpectDrawPoint("00-40-01");
             oper.AddLightPoint(340);
-            ExpectDrawPoint("01-40-01");
+            ExpectDrawPoint("02-14-00");
             oper.RemoveLightPoint(2);
             ExpectDrawPoint("02-12-00");
             oper.ClearAllLightPoint();

@@ -169,7 +169,7 @@ namespace ControllerParamOperate
                 int totalPoint = this.totalPointDraw;
                 byte lineNum = (byte)(totalPoint / pointsPerLine);
                 uint offsetBytes = (uint)(totalPoint % pointsPerLine);
-                if (totalPoint >= pointsPerLine)
+                if (totalPoint >= pointsPerLine && offsetBytes == 0)
                 {
                     SendScanBoardParameters.Instance.Param.SendSmartDrawPoint(new byte[] { (byte)(lineNum - 1), (byte)pointsPerLine, (byte)(pointsPerLine >> 8) });
                 }
