@@ -95,7 +95,7 @@ namespace MCTRL600Logic.Tests
             IControllerParamCommand oper = Operator();
             Assert.True(oper.SetDVIHitScreenDisplay(step, Zones));
             BlankScreen window = Window(oper);
-            Assert.True(window.Visible && window.Topmost && window.Left == 0 && window.Top == 0);
+            Assert.True(window.Visible && window.TopMost && window.Left == 0 && window.Top == 0);
             Assert.Equal(new Size(40, 20), window.ClientSize);
             Assert.Equal(Color.Blue.ToArgb(), Pixel(window, 17, 9));
             Assert.Equal(Color.Red.ToArgb(), Pixel(window, 18, 9));

@@ -18,12 +18,6 @@ namespace Common.Controls
             this.StartPosition = FormStartPosition.Manual;
         }
 
-        public bool Topmost
-        {
-            get { return this.TopMost; }
-            set { this.TopMost = value; }
-        }
-
         public void SetDVIZoneInfo(int backWidth, int backHeight, int midWidth, int midHeight, Color backColor, Color midColor)
         {
             this.ClientSize = new Size(backWidth, backHeight);

@@ -56,7 +56,7 @@ namespace ControllerParamOperate
                     _hitScreenForm = new BlankScreen();
                     _hitScreenForm.Left = 0;
                     _hitScreenForm.Top = 0;
-                    _hitScreenForm.Topmost = true;
+                    _hitScreenForm.TopMost = true;
                     _hitScreenForm.SetDVIZoneInfo(hitScreenParam.BackWidth, hitScreenParam.BackHeight, hitScreenParam.MidWidth, hitScreenParam.MidHeight, hitScreenParam.BackColor, hitScreenParam.MidColor);
                     _isScreenForm = true;
                     _hitScreenForm.Show();
@@ -65,7 +65,7 @@ namespace ControllerParamOperate
                     _hitScreenForm = new BlankScreen();
                     _hitScreenForm.Left = 0;
                     _hitScreenForm.Top = 0;
-                    _hitScreenForm.Topmost = true;
+                    _hitScreenForm.TopMost = true;
                     _hitScreenForm.SetDVIZoneInfo(hitScreenParam.BackWidth, hitScreenParam.BackHeight, hitScreenParam.MidWidth, hitScreenParam.MidHeight, hitScreenParam.BackColor, hitScreenParam.MidColor);
                     _hitScreenForm.GridSegmentation(hitScreenParam.MidHeight, hitScreenParam.MidWidth);
                     _hitScreenForm.AddLightPoint();
