@@ -40,13 +40,13 @@ namespace Common.Controls
             this.Invalidate();
         }
 
-        public void DeletePonit()
+        public void DeletePoint()
         {
             _lightPointCount = Math.Max(_lightPointCount - 1, 0);
             this.Invalidate();
         }
 
-        public void DeletAllPoint()
+        public void DeleteAllPoint()
         {
             _lightPointCount = 0;
             this.Invalidate();

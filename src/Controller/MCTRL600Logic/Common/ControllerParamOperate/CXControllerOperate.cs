@@ -215,7 +215,7 @@ namespace ControllerParamOperate
             }
             else if (_hitScreenForm != null)
             {
-                _hitScreenForm.DeletAllPoint();
+                _hitScreenForm.DeleteAllPoint();
             }
         }
 
@@ -243,7 +243,7 @@ namespace ControllerParamOperate
                 {
                     for (int index = 0; index < count; index++)
                     {
-                        _hitScreenForm.DeletePonit();
+                        _hitScreenForm.DeletePoint();
                     }
                 }
             }
