@@ -59,10 +59,10 @@ namespace ControllerParamOperate
                     }
                     else
                     {
-                        MarsControllerOperate mxOrDxParamOper = ControllerParamOper as MarsControllerOperate;
-                        if (mxOrDxParamOper != null)
+                        MarsControllerOperate marsParamOper = ControllerParamOper as MarsControllerOperate;
+                        if (marsParamOper != null)
                         {
-                            blankScreen = mxOrDxParamOper._hitScreenForm;
+                            blankScreen = marsParamOper._hitScreenForm;
                         }
                     }
                 }
@@ -100,10 +100,10 @@ namespace ControllerParamOperate
                     }
                     else
                     {
-                        MarsControllerOperate mxOrDxParamOper = ControllerParamOper as MarsControllerOperate;
-                        if (mxOrDxParamOper != null)
+                        MarsControllerOperate marsParamOper = ControllerParamOper as MarsControllerOperate;
+                        if (marsParamOper != null)
                         {
-                            mxOrDxParamOper._hitScreenForm = blankScreen;
+                            marsParamOper._hitScreenForm = blankScreen;
                         }
                     }
                 }
