@@ -197,7 +197,7 @@ namespace ControllerParamOperate
 
             if (_hitScreenForm != null)
             {
-                _hitScreenForm?.Close();
+                _hitScreenForm.Close();
                 _isScreenForm = false;
             }
 
